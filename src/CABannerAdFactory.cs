@@ -1,0 +1,45 @@
+using System;
+
+public class CABannerAdFactory
+{
+    public CABannerAdFactory()
+    {
+
+    }
+
+    /// <summary>
+    /// Resolves the banner class by name at run time, so a provider whose class is not built in
+    /// yields null instead of a compile error.
+    /// </summary>
+    public CABannerAdNetwork GetBannerAdInstance(AdNetworkTypeBanner type)
+    {
+        switch (type)
+        {
+            case AdNetworkTypeBanner.ADMOBBANNER:
+                CABannerAdNetwork adMobBannerAdNetwork;
+                Type handler1 = Type.GetType("CAAdmobBannerAd");
+                if (handler1 != null)
+                {
+                    adMobBannerAdNetwork = (CABannerAdNetwork)Activator.CreateInstance(handler1);
+                    // Type is set after construction, so it is not available in the constructor.
+                    adMobBannerAdNetwork.type = type;
+                    return adMobBannerAdNetwork;
+                }
+                return null;
+
+            case AdNetworkTypeBanner.APPLOVINBANNER:
+                CABannerAdNetwork applovinBanner;
+                Type handler2 = Type.GetType("CAApplovinBannerAd");
+                if (handler2 != null)
+                {
+                    applovinBanner = (CABannerAdNetwork)Activator.CreateInstance(handler2);
+                    applovinBanner.type = type;
+                    return applovinBanner;
+                }
+                return null;
+
+            default:
+                return null;
+        }
+    }
+}
