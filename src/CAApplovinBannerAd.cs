@@ -34,7 +34,7 @@ class CAApplovinBannerAd : CABannerAdNetwork
                 break;
 
             case AdPosition.BottomLeft:
-                AppLovin.ShowAd(-10000, -40000);
+                AppLovin.ShowAd(-20000, -50000);
                 break;
 
             case AdPosition.Center:

@@ -1,0 +1,5 @@
+public enum AdNetworkTypeBanner
+{
+    ADMOBBANNER,
+    APPLOVINBANNER
+}

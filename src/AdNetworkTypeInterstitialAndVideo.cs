@@ -1,0 +1,6 @@
+/// <summary>
+/// Interstitial networks as the server numbers them; only cast from the server's adID.
+/// </summary>
+public enum AdNetworkTypeInterstitialAndVideo
+{
+}

@@ -1,0 +1,8 @@
+public enum AdmobBannerSize
+{
+    Banner,
+    IABBanner,
+    Leaderboard,
+    MediumRectangle,
+    SmartBanner
+}

@@ -1,0 +1,5 @@
+public class CAInterstitialAndVideoSettings
+{
+    public AdNetworkTypeInterstitialAndVideo failOver;
+    public AdNetworkTypeInterstitialAndVideo[] networkList;
+}

@@ -1,0 +1,5 @@
+public class CARewardedVideoSettings
+{
+    public AdNetworkTypeRewardedVideo failOver;
+    public AdNetworkTypeRewardedVideo[] networkList;
+}

@@ -1,0 +1,7 @@
+public enum RequestState
+{
+    Idle,
+    Requested,
+    Failed,
+    Completed
+}

@@ -1,0 +1,5 @@
+public enum RequestedAdType
+{
+    InterstitialAd,
+    RewardedVideoAd
+}
