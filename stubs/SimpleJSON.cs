@@ -160,7 +160,7 @@ namespace SimpleJSON
 
         public override string ToString()
         {
-            return "{" + string.Join(",", items.Select(item => JsonSerializer.Serialize(item.Key) + ":" + item.Value)) + "}";
+            return "{" + string.Join(",", items.Select(item => JsonSerializer.Serialize(item.Key) + ":" + item.Value.ToString())) + "}";
         }
     }
 
