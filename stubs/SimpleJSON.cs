@@ -247,7 +247,6 @@ namespace SimpleJSON
 
         public override JSONNode this[string key]
         {
-            get { return base[key]; }
             set
             {
                 JSONClass node = new JSONClass();
@@ -258,7 +257,6 @@ namespace SimpleJSON
 
         public override JSONNode this[int index]
         {
-            get { return base[index]; }
             set
             {
                 JSONArray node = new JSONArray();
@@ -282,11 +280,6 @@ namespace SimpleJSON
             {
                 parent[index] = value;
             }
-        }
-
-        public override string ToString()
-        {
-            return string.Empty;
         }
     }
 }
