@@ -44,26 +44,26 @@ public class CAAdnetworkUtils
         SimpleJSON.JSONClass strJson = new SimpleJSON.JSONClass();
         int count = 0;
         int networksCount = 0;
-        foreach (AdNetworkType adNetowrk in System.Enum.GetValues(typeof(AdNetworkType)))
+        foreach (AdNetworkType adNetwork in System.Enum.GetValues(typeof(AdNetworkType)))
         {
 
-            AdNetwork adNetworkObject = ConsoliAds.Instance.getFromAdNetworkList(adNetowrk);
+            AdNetwork adNetworkObject = ConsoliAds.Instance.getFromAdNetworkList(adNetwork);
             if (adNetworkObject != null)
             {
                 if (adNetworkObject.sceneIndexForLoadCallbackList.Count.Equals(0))
                 {
                     // networksCount and count are separate indexes, so "networks" and "eventStats"
                     // are independent dense arrays.
-                    strJson["networks"][networksCount].AsInt = (int)adNetowrk;
+                    strJson["networks"][networksCount].AsInt = (int)adNetwork;
                     networksCount++;
                     foreach (SceneTypes sceneType in System.Enum.GetValues(typeof(SceneTypes)))
                     {
-                        int qImpCount = PlayerPrefs.GetInt("queue_Imp_AdNetwokType_" + (int)adNetowrk + "_SceneType_" + (int)sceneType, 0);
-                        int numberRequest = PlayerPrefs.GetInt("queue_Req_AdNetwokType_" + (int)adNetowrk + "_SceneType_" + (int)sceneType, 0);
-                        int qClickCount = PlayerPrefs.GetInt("queue_Click_AdNetwokType_" + (int)adNetowrk + "_SceneType_" + (int)sceneType, 0);
+                        int qImpCount = PlayerPrefs.GetInt("queue_Imp_AdNetwokType_" + (int)adNetwork + "_SceneType_" + (int)sceneType, 0);
+                        int numberRequest = PlayerPrefs.GetInt("queue_Req_AdNetwokType_" + (int)adNetwork + "_SceneType_" + (int)sceneType, 0);
+                        int qClickCount = PlayerPrefs.GetInt("queue_Click_AdNetwokType_" + (int)adNetwork + "_SceneType_" + (int)sceneType, 0);
                         if (qImpCount > 0 || numberRequest > 0 || qClickCount > 0)
                         {
-                            strJson["eventStats"][count]["adID"].AsInt = (int)adNetowrk;
+                            strJson["eventStats"][count]["adID"].AsInt = (int)adNetwork;
                             strJson["eventStats"][count]["sceneID"].AsInt = (int)sceneType;
                             strJson["eventStats"][count]["request"].AsInt = numberRequest;
                             strJson["eventStats"][count]["impression"].AsInt = qImpCount;
@@ -86,16 +86,16 @@ public class CAAdnetworkUtils
     {
         SimpleJSON.JSONClass strJson = new SimpleJSON.JSONClass();
         int count = 0;
-        foreach (AdNetworkType adNetowrk in System.Enum.GetValues(typeof(AdNetworkType)))
+        foreach (AdNetworkType adNetwork in System.Enum.GetValues(typeof(AdNetworkType)))
         {
             foreach (SceneTypes sceneType in System.Enum.GetValues(typeof(SceneTypes)))
             {
-                int qImpCount = PlayerPrefs.GetInt("queue_Imp_AdNetwokType_" + (int)adNetowrk + "_SceneType_" + (int)sceneType, 0);
-                int numberRequest = PlayerPrefs.GetInt("queue_Req_AdNetwokType_" + (int)adNetowrk + "_SceneType_" + (int)sceneType, 0);
-                int qClickCount = PlayerPrefs.GetInt("queue_Click_AdNetwokType_" + (int)adNetowrk + "_SceneType_" + (int)sceneType, 0);
+                int qImpCount = PlayerPrefs.GetInt("queue_Imp_AdNetwokType_" + (int)adNetwork + "_SceneType_" + (int)sceneType, 0);
+                int numberRequest = PlayerPrefs.GetInt("queue_Req_AdNetwokType_" + (int)adNetwork + "_SceneType_" + (int)sceneType, 0);
+                int qClickCount = PlayerPrefs.GetInt("queue_Click_AdNetwokType_" + (int)adNetwork + "_SceneType_" + (int)sceneType, 0);
                 if (qImpCount > 0 || numberRequest > 0 || qClickCount > 0)
                 {
-                    strJson["eventStats"][count]["adID"].AsInt = (int)adNetowrk;
+                    strJson["eventStats"][count]["adID"].AsInt = (int)adNetwork;
                     strJson["eventStats"][count]["sceneID"].AsInt = (int)sceneType;
                     strJson["eventStats"][count]["request"].AsInt = numberRequest;
                     strJson["eventStats"][count]["impression"].AsInt = qImpCount;
@@ -116,13 +116,13 @@ public class CAAdnetworkUtils
     /// </summary>
     public static void resetQueueEventStats()
     {
-        foreach (AdNetworkType adNetowrk in System.Enum.GetValues(typeof(AdNetworkType)))
+        foreach (AdNetworkType adNetwork in System.Enum.GetValues(typeof(AdNetworkType)))
         {
             foreach (SceneTypes sceneType in System.Enum.GetValues(typeof(SceneTypes)))
             {
-                PlayerPrefs.SetInt("queue_Imp_AdNetwokType_" + (int)adNetowrk + "_SceneType_" + (int)sceneType, 0);
-                PlayerPrefs.SetInt("queue_Req_AdNetwokType_" + (int)adNetowrk + "_SceneType_" + (int)sceneType, 0);
-                PlayerPrefs.SetInt("queue_Click_AdNetwokType_" + (int)adNetowrk + "_SceneType_" + (int)sceneType, 0);
+                PlayerPrefs.SetInt("queue_Imp_AdNetwokType_" + (int)adNetwork + "_SceneType_" + (int)sceneType, 0);
+                PlayerPrefs.SetInt("queue_Req_AdNetwokType_" + (int)adNetwork + "_SceneType_" + (int)sceneType, 0);
+                PlayerPrefs.SetInt("queue_Click_AdNetwokType_" + (int)adNetwork + "_SceneType_" + (int)sceneType, 0);
             }
         }
     }
@@ -238,10 +238,10 @@ public class CAAdnetworkUtils
         SimpleJSON.JSONClass strJson = new SimpleJSON.JSONClass();
         Type handler = null;
         int index = 0;
-        foreach (AdNetworkType adNetowrk in System.Enum.GetValues(typeof(AdNetworkType)))
+        foreach (AdNetworkType adNetwork in System.Enum.GetValues(typeof(AdNetworkType)))
         {
             bool found = false;
-            switch (adNetowrk)
+            switch (adNetwork)
             {
                 case AdNetworkType.CHARTBOOST:
                     // Type.GetType with a bare name finds a type only in the calling assembly or
@@ -488,13 +488,13 @@ public class CAAdnetworkUtils
             // list names them.
             if (found)
             {
-                strJson["appAdnetwork"][index]["adID"].AsInt = (int)adNetowrk;
+                strJson["appAdnetwork"][index]["adID"].AsInt = (int)adNetwork;
                 strJson["appAdnetwork"][index]["isAdavailable"].AsInt = 1;
                 index++;
             }
-            else if (defaultAdNetworkList.Contains((int)adNetowrk))
+            else if (defaultAdNetworkList.Contains((int)adNetwork))
             {
-                availableAdNetworks.Add((int)adNetowrk);
+                availableAdNetworks.Add((int)adNetwork);
             }
         }
 

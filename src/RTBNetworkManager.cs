@@ -17,7 +17,7 @@ public class RTBNetworkManager
         // A fresh handler per request, so concurrent requests share no state; ConsoliAds.Instance
         // runs the coroutine because this class is not a MonoBehaviour.
         RTBNetworkManager handler = new RTBNetworkManager();
-        ConsoliAds.Instance.StartCoroutine(handler.GetAdNetowrksListFromAPI(requestedAdType, sceneIndex, sceneID, amInterface, initializing, userConsent));
+        ConsoliAds.Instance.StartCoroutine(handler.GetAdNetworksListFromAPI(requestedAdType, sceneIndex, sceneID, amInterface, initializing, userConsent));
     }
 
 
@@ -36,10 +36,10 @@ public class RTBNetworkManager
     /// Exactly one of OnRequestFailed or OnRequestSucceedWithScene is called on amInterface once
     /// the response arrives.
     /// </summary>
-    IEnumerator GetAdNetowrksListFromAPI(RequestedAdType requestedAdType, int sceneIndex, int sceneID, RTBNetworkResponseInterface amInterface, bool initializing, bool userConsent)
+    IEnumerator GetAdNetworksListFromAPI(RequestedAdType requestedAdType, int sceneIndex, int sceneID, RTBNetworkResponseInterface amInterface, bool initializing, bool userConsent)
     {
 
-        Debug.Log("RTB: GetAdNetowrksListFromAPI, user consent is " + userConsent);
+        Debug.Log("RTB: GetAdNetworksListFromAPI, user consent is " + userConsent);
         JSONClass strJson = new JSONClass();
         strJson.Add("package", ConsoliAds.Instance.bundleIdentifier.ToString());
         strJson.Add("sdkVersion", "39");
@@ -80,7 +80,7 @@ public class RTBNetworkManager
                 {
                     PlayerPrefs.SetString("sessionToken", (string)resultType["sessionToken"]);
                 }
-                amInterface.OnRequestSucceedWithScene(requestedAdType, sceneIndex, CovertResponseToScene(resultType, requestedAdType), initializing);
+                amInterface.OnRequestSucceedWithScene(requestedAdType, sceneIndex, ConvertResponseToScene(resultType, requestedAdType), initializing);
             }
             else
             {
@@ -138,7 +138,7 @@ public class RTBNetworkManager
     /// Returns null unless the message contains "completed"; only the settings matching
     /// requestedAdType are filled and the other stays unset.
     /// </summary>
-    private CAScene CovertResponseToScene(JSONNode response, RequestedAdType requestedAdType)
+    private CAScene ConvertResponseToScene(JSONNode response, RequestedAdType requestedAdType)
     {
         CALogManager.Instance.Log("Response  : " + response.ToString());
         if (response["message"] != null && response["message"].ToString().Contains("completed"))

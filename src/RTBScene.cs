@@ -23,7 +23,7 @@ public class RTBScene : RTBNetworkResponseInterface
 
 
     #region RTB
-    public void getRTBAdNetwork(int sceneIndex, int scenenID, RequestedAdType requestedAdType, bool initializing, bool userConsent)
+    public void getRTBAdNetwork(int sceneIndex, int sceneID, RequestedAdType requestedAdType, bool initializing, bool userConsent)
     {
         // Ad types other than interstitial and rewarded video are ignored: no state change and no
         // request.
@@ -31,12 +31,12 @@ public class RTBScene : RTBNetworkResponseInterface
         {
             case RequestedAdType.InterstitialAd:
                 interstitialLoadState = RequestState.Requested;
-                RTBNetworkManager.SendPostRequest(RequestedAdType.InterstitialAd, sceneIndex, scenenID, this, initializing, userConsent);
+                RTBNetworkManager.SendPostRequest(RequestedAdType.InterstitialAd, sceneIndex, sceneID, this, initializing, userConsent);
                 break;
 
             case RequestedAdType.RewardedVideoAd:
                 rewardedLoadState = RequestState.Requested;
-                RTBNetworkManager.SendPostRequest(RequestedAdType.RewardedVideoAd, sceneIndex, scenenID, this, initializing, userConsent);
+                RTBNetworkManager.SendPostRequest(RequestedAdType.RewardedVideoAd, sceneIndex, sceneID, this, initializing, userConsent);
                 break;
         }
     }
