@@ -174,21 +174,21 @@ public class CAAdnetworkUtils
         // Rewinds to the start so the whole compressed buffer is copied.
         output.Position = 0;
 
-        byte[] buffer1 = new byte[output.Length];
-        output.Read(buffer1, 0, buffer1.Length);
+        byte[] buffer = new byte[output.Length];
+        output.Read(buffer, 0, buffer.Length);
 
 
-        return Convert.ToBase64String(buffer1);
+        return Convert.ToBase64String(buffer);
     }
 
     /// <summary>
     /// Expects Base64 of a gzip stream lacking its first eight header bytes; those bytes are put
     /// back before decompressing.
     /// </summary>
-    public static string UnZip(string value1)
+    public static string UnZip(string value)
     {
         // Throws FormatException on invalid Base64, which GetResponseString catches.
-        byte[] byteArray = Convert.FromBase64String(value1);
+        byte[] byteArray = Convert.FromBase64String(value);
         int totalLength = 0;
         string retValue = string.Empty;
 

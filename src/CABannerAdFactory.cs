@@ -17,10 +17,10 @@ public class CABannerAdFactory
         {
             case AdNetworkTypeBanner.ADMOBBANNER:
                 CABannerAdNetwork adMobBannerAdNetwork;
-                Type handler1 = Type.GetType("CAAdmobBannerAd");
-                if (handler1 != null)
+                Type adMobHandler = Type.GetType("CAAdmobBannerAd");
+                if (adMobHandler != null)
                 {
-                    adMobBannerAdNetwork = (CABannerAdNetwork)Activator.CreateInstance(handler1);
+                    adMobBannerAdNetwork = (CABannerAdNetwork)Activator.CreateInstance(adMobHandler);
                     // Type is set after construction, so it is not available in the constructor.
                     adMobBannerAdNetwork.type = type;
                     return adMobBannerAdNetwork;
@@ -29,10 +29,10 @@ public class CABannerAdFactory
 
             case AdNetworkTypeBanner.APPLOVINBANNER:
                 CABannerAdNetwork applovinBanner;
-                Type handler2 = Type.GetType("CAApplovinBannerAd");
-                if (handler2 != null)
+                Type applovinHandler = Type.GetType("CAApplovinBannerAd");
+                if (applovinHandler != null)
                 {
-                    applovinBanner = (CABannerAdNetwork)Activator.CreateInstance(handler2);
+                    applovinBanner = (CABannerAdNetwork)Activator.CreateInstance(applovinHandler);
                     applovinBanner.type = type;
                     return applovinBanner;
                 }

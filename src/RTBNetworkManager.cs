@@ -120,10 +120,10 @@ public class RTBNetworkManager
                 unzipResult = CAAdnetworkUtils.UnZip(www.text);
 
             }
-            catch (Exception e1)
+            catch (Exception e)
             {
                 unzipResult = string.Empty;
-                Debug.Log("Uncompression gave error..." + e1.Message);
+                Debug.Log("Uncompression gave error..." + e.Message);
             }
 
             return unzipResult;
