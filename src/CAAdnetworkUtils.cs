@@ -189,7 +189,6 @@ public class CAAdnetworkUtils
     {
         // Throws FormatException on invalid Base64, which GetResponseString catches.
         byte[] byteArray = Convert.FromBase64String(value);
-        int totalLength = 0;
         string retValue = string.Empty;
 
         using (MemoryStream sIn = new MemoryStream())
@@ -217,9 +216,7 @@ public class CAAdnetworkUtils
     {
         byte[] encodedDataAsBytes
             = System.Convert.FromBase64String(encodedData);
-        string returnValue =
-           System.Text.Encoding.ASCII.GetString(encodedDataAsBytes);
-        return returnValue;
+        return System.Text.Encoding.ASCII.GetString(encodedDataAsBytes);
     }
 
 

@@ -78,7 +78,7 @@ public class RTBNetworkManager
                 // token survives responses that lack it.
                 if(resultType["sessionToken"] !=null)
                 {
-                    PlayerPrefs.SetString("sessionToken", (string)resultType["sessionToken"]);
+                    PlayerPrefs.SetString("sessionToken", resultType["sessionToken"]);
                 }
                 amInterface.OnRequestSucceedWithScene(requestedAdType, sceneIndex, ConvertResponseToScene(resultType, requestedAdType), initializing);
             }
