@@ -61,7 +61,7 @@ public class RTBNetworkManager
         // Yielding a WWW suspends the coroutine until the download has finished.
         yield return www;
 
-        if (www.error != null)
+        if (www == null || www.error != null)
         {
             amInterface.OnRequestFailed(requestedAdType, sceneIndex, initializing);
         }

@@ -1,5 +1,6 @@
-// Plain stand-in for the Unity engine: only the members the plug-in calls, plus the GameObject and
-// AddComponent that a host uses to create the plug-in's components. Nothing is rendered.
+// Plain stand-in for the Unity engine: only the members the plug-in calls, plus the GameObject,
+// AddComponent and Destroy that a host uses to create and remove the plug-in's components. Nothing
+// is rendered.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -18,6 +19,11 @@ namespace UnityEngine
         public static T FindObjectOfType<T>() where T : Object
         {
             return objects.OfType<T>().FirstOrDefault();
+        }
+
+        public static void Destroy(Object obj)
+        {
+            objects.Remove(obj);
         }
     }
 

@@ -58,8 +58,12 @@ public class RTBTests
             scene.getRTBAdNetwork(0, 1, RequestedAdType.InterstitialAd, true, true);
         }
         scene.getRTBAdNetwork(0, 1, RequestedAdType.RewardedVideoAd, true, true);
+        scene.onGetRTBInterstitialFail += (type, sceneIndex, initializing) => failed.Add(type);
+        UnityEngine.Object.Destroy(UnityEngine.Object.FindObjectOfType<NetworkLayer>());
+        scene.getRTBAdNetwork(0, 1, RequestedAdType.InterstitialAd, true, true);
+        new GameObject("ConsoliAds").AddComponent<NetworkLayer>();
 
-        Assert.Equal(new[] { RequestedAdType.InterstitialAd, RequestedAdType.RewardedVideoAd }, failed);
+        Assert.Equal(new[] { RequestedAdType.InterstitialAd, RequestedAdType.RewardedVideoAd, RequestedAdType.InterstitialAd }, failed);
         Assert.Equal(RequestState.Failed, scene.GetSceneState(RequestedAdType.InterstitialAd));
         Assert.Equal(RequestState.Failed, scene.GetSceneState(RequestedAdType.RewardedVideoAd));
     }
