@@ -51,10 +51,14 @@ class CAAdmobBannerAd : CABannerAdNetwork
     }
 
     /// <summary>
-    /// Each call builds a new BannerView and replaces the reference to the previous one.
+    /// Each call destroys the previous BannerView, if any, and builds a new one.
     /// </summary>
     private void CreateBanner(AdSize adSize, AdPosition adPosition)
     {
+        if (bannerView != null)
+        {
+            bannerView.Destroy();
+        }
         bannerView = new BannerView(adID, adSize, adPosition);
 
         bannerView.OnAdLoaded += HandleAdLoaded;
@@ -112,6 +116,7 @@ class CAAdmobBannerAd : CABannerAdNetwork
         if (bannerView != null)
         {
             bannerView.Destroy();
+            bannerView = null;
         }
     }
     

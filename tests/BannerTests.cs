@@ -37,6 +37,7 @@ public class BannerTests
             Assert.Equal(AdPosition.TopRight, view.position);
             Assert.True(view.request.tagForChildDirectedTreatment);
             Assert.Equal("9B30FF", view.request.extras["color_bg"]);
+            Assert.True(size == 0 || BannerView.views[BannerView.views.Count - 2].destroyed);
         }
         banner.showBanner();
         Assert.True(BannerView.views.Last().shown);
